@@ -13,6 +13,7 @@ public static partial class Scenes
 		EngineHost.SetBuildIndex(2, "01_play_all");
 		EngineHost.SetBuildIndex(3, "02_ending");
 		EngineHost.SetBuildIndex(4, "03_ranking");
+		EngineHost.RegisterScene("00_title", Title);
 
 		GameObject loader = Blank.Prefab(ALDAREXMultilanguageSpriteLoader.ALDAREXMultilanguagePrefabPath);
 		loader.AddComponent<ALDAREXMultilanguageSpriteLoader>();

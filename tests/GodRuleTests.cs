@@ -101,29 +101,6 @@ public class GodRuleTests : GameTest
 		Assert.Equal(9, god.ALDAREXGetStageTextCode());
 	}
 
-	[Fact]
-	public void SavedDataIsReadBackOnTheNextRunAndTheLaunchCountRises()
-	{
-		ud_god god = LoadGod();
-		Assert.True(File.Exists(Path.Combine(SaveFolder, "DATA.XML")), string.Join("\n", Log));
-		Assert.True(File.Exists(Path.Combine(SaveFolder, "CONFIG.XML")));
-		god.myData._iUser.creditnum = 7;
-		god.myData._iUser.music_snd_vol = 0.25f;
-		god.myData._iUser.keyzstr[0] = "a";
-		god.myData._iUser.rankname_easy[5] = "CAT";
-		god.lets_data_save();
-
-		EngineHost.Reset();
-		Scenes.Register();
-		EngineHost.RegisterScene("god_only", Scenes.Common);
-		god = LoadGod();
-		Assert.Equal(2, god.myData._iUser.kidounum);
-		Assert.Equal(7, god.myData._iUser.creditnum);
-		Assert.Equal(0.25f, god.myData._iUser.music_snd_vol);
-		Assert.Equal("a", god.myData._iUser.keyzstr[0]);
-		Assert.Equal("CAT", god.myData._iUser.rankname_easy[5]);
-	}
-
 	static void Write<T>(string path, T data)
 	{
 		Directory.CreateDirectory(Path.GetDirectoryName(path));

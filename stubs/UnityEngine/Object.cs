@@ -46,7 +46,12 @@ namespace UnityEngine
 			GameObject go = target as GameObject;
 			if (ReferenceEquals(go, null) && target is Component) go = ((Component)target).gameObject;
 			if (IsNull(go)) return;
-			go.transform.Root().gameObject.MarkKept();
+			if (go.transform.parent != null)
+			{
+				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+				return;
+			}
+			go.MarkKept();
 		}
 
 		/// <summary>The returned array's runtime element type is the asked type.</summary>

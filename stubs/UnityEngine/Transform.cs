@@ -82,13 +82,6 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
-		internal Transform Root()
-		{
-			Transform t = this;
-			while (t.parentInternal != null) t = t.parentInternal;
-			return t;
-		}
-
 		/// <summary>This transform and all below it, depth first, parents before children.</summary>
 		internal List<Transform> Subtree()
 		{
