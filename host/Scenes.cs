@@ -14,6 +14,12 @@ public static partial class Scenes
 		EngineHost.SetBuildIndex(3, "02_ending");
 		EngineHost.SetBuildIndex(4, "03_ranking");
 		EngineHost.RegisterScene("00_title", Title);
+		EngineHost.RegisterScene("01_play_all", Play);
+		for (int n = 0; n < 7; n++)
+		{
+			int stage = n;
+			EngineHost.RegisterScene("stage" + n, () => Stage(stage));
+		}
 
 		GameObject loader = Blank.Prefab(ALDAREXMultilanguageSpriteLoader.ALDAREXMultilanguagePrefabPath);
 		loader.AddComponent<ALDAREXMultilanguageSpriteLoader>();

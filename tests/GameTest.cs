@@ -30,10 +30,12 @@ public abstract class GameTest : IDisposable
 		EngineHost.RegisterScene("god_only", Scenes.Common);
 	}
 
+	/// <summary>No script may have thrown during the test.</summary>
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
 		if (Directory.Exists(home)) Directory.Delete(home, true);
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	protected string SaveFolder { get { return Path.Combine(home, "Elveto Factory", "NekoNavy"); } }

@@ -61,7 +61,6 @@ public class TitleTests : GameTest
 		Assert.Contains(Log, l => l.Contains("01_play_all"));
 		Assert.Equal(0, God.nannidotype);
 		Assert.Equal(0, God.nowcredit);
-		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]
