@@ -15,6 +15,9 @@ public static partial class Scenes
 		EngineHost.SetBuildIndex(4, "03_ranking");
 		EngineHost.RegisterScene("00_title", Title);
 		EngineHost.RegisterScene("01_play_all", Play);
+		EngineHost.RegisterScene("02_ending", Ending);
+		EngineHost.RegisterScene("03_ranking", Ranking);
+		EngineHost.RegisterScene("yume", Yume);
 		for (int n = 0; n < 7; n++)
 		{
 			int stage = n;

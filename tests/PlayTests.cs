@@ -206,7 +206,8 @@ public class PlayTests : GameTest
 		Frames(10);
 		Hero.getcleared(1);
 		Frames(20 * 60);
-		Assert.Contains(Log, l => l.Contains("02_ending"));
+		Assert.Equal(7, God.nowstage);
+		Assert.Equal("02_ending", EngineHost.ActiveScene);
 		Assert.Equal(2828, God.myData._iUser.clearflag);
 	}
 
