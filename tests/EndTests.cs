@@ -22,15 +22,9 @@ public class EndTests : GameTest
 		Frames(10);
 	}
 
-	static void Press(params string[] tokens)
+	public EndTests()
 	{
-		Frames(1, tokens);
-		Frames(8);
-	}
-
-	static void Press(int times, string key)
-	{
-		for (int i = 0; i < times; i++) Press(key);
+		PressGap = 8;
 	}
 
 	static bool Achieved(string name)

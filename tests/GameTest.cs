@@ -55,6 +55,21 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>Frames left after a press, for the screen to take the next one.</summary>
+	protected int PressGap = 20;
+
+	/// <summary>A one-frame press, then PressGap frames with nothing held.</summary>
+	protected void Press(params string[] tokens)
+	{
+		Frames(1, tokens);
+		Frames(PressGap);
+	}
+
+	protected void Press(int times, string key)
+	{
+		for (int i = 0; i < times; i++) Press(key);
+	}
+
 	/// <summary>A tap: the keys for one frame, then one frame with nothing held.</summary>
 	protected static void Tap(params string[] tokens)
 	{

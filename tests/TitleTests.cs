@@ -15,20 +15,8 @@ public class TitleTests : GameTest
 		Frames(40);
 	}
 
-	/// <summary>A one-frame press, then time for the screen to take the next one.</summary>
-	static void Press(params string[] tokens)
-	{
-		Frames(1, tokens);
-		Frames(20);
-	}
-
-	static void Press(int times, string key)
-	{
-		for (int i = 0; i < times; i++) Press(key);
-	}
-
 	/// <summary>From the title to the title settings screen.</summary>
-	static void OpenSettings()
+	void OpenSettings()
 	{
 		LoadTitle();
 		Press("z");
