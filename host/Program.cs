@@ -41,6 +41,7 @@ public static class Program
 				break;
 			}
 		}
+		EngineHost.Quit();
 		return 0;
 	}
 }

@@ -213,6 +213,8 @@ public class TitleTests : GameTest
 		Press("z");
 		float volume = God.myData._iUser.sound_snd_vol;
 		Assert.True(volume < 0.8f);
+		EngineHost.Quit();
+		Assert.Equal(800, PlayerPrefs.GetInt("Screenmanager Resolution Width"));
 
 		EngineHost.Reset();
 		Scenes.Register();
