@@ -191,15 +191,17 @@ public class EndTests : GameTest
 		Frames(3);
 		Assert.False(Achieved("ACH_DEATH"));
 
+		// The meta achievement is the one m_metaAchievementID names: the enum's first.
+		SteamStatsAndAchievements.AchievementID meta = default(SteamStatsAndAchievements.AchievementID);
 		foreach (SteamStatsAndAchievements.AchievementID id in System.Enum.GetValues(typeof(SteamStatsAndAchievements.AchievementID)))
 		{
-			if (id == SteamStatsAndAchievements.AchievementID.ACH_NEKONAVY) continue;
+			if (id == meta) continue;
 			achs.UnlockAchievement(id);
-			if (id != SteamStatsAndAchievements.AchievementID.ACH_NOBOMBS) Assert.False(Achieved("ACH_NEKONAVY"));
+			if (id != SteamStatsAndAchievements.AchievementID.ACH_NOBOMBS) Assert.False(Achieved(meta.ToString()));
 		}
-		Assert.True(Achieved("ACH_NEKONAVY"));
+		Assert.True(Achieved(meta.ToString()));
 		Frames(3);
-		Assert.Contains("Achievement 'ACH_NEKONAVY' unlocked!", Log);
+		Assert.Contains("Achievement '" + meta + "' unlocked!", Log);
 		Assert.Contains("Achievement 'ACH_DEATH' unlocked!", Log);
 	}
 

@@ -38,7 +38,11 @@ public abstract class GameTest : IDisposable
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	protected string SaveFolder { get { return Path.Combine(home, "Elveto Factory", "NekoNavy"); } }
+	/// <summary>The folder under the application-data folder in which the game has saved.</summary>
+	protected string SaveFolder
+	{
+		get { return Path.GetDirectoryName(Directory.GetFiles(home, "CONFIG.XML", SearchOption.AllDirectories).Single()); }
+	}
 
 	protected static ud_god God { get { return GameObject.Find("god").GetComponent<ud_god>(); } }
 

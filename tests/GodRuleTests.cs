@@ -110,6 +110,10 @@ public class GodRuleTests : GameTest
 	[Fact]
 	public void TheConfigFileWinsOverTheUserDataAndAVersion0ConfigIsMigrated()
 	{
+		LoadGod();
+		EngineHost.Reset();
+		Scenes.Register();
+		EngineHost.RegisterScene("god_only", Scenes.Common);
 		UserData data = new UserData();
 		data._iUser.music_snd_vol = 0.1f;
 		data._iUser.tatehanten = -1;
