@@ -91,18 +91,18 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(declared))
 				{
-					if (!f.IsInitOnly) f.SetValue(dst, Copy(f.GetValue(src), f.FieldType, map, 0));
+					if (!f.IsInitOnly) f.SetValue(dst, Copy(f.GetValue(src), map, 0));
 				}
 				// The built-in components keep their values in properties.
 				if (t.Assembly != typeof(Object).Assembly || t == typeof(MonoBehaviour)) continue;
 				foreach (PropertyInfo p in t.GetProperties(declared))
 				{
-					if (p.CanRead && p.GetSetMethod() != null) p.SetValue(dst, Copy(p.GetValue(src), p.PropertyType, map, 0));
+					if (p.CanRead && p.GetSetMethod() != null) p.SetValue(dst, Copy(p.GetValue(src), map, 0));
 				}
 			}
 		}
 
-		static object Copy(object v, Type declared, Dictionary<Object, Object> map, int depth)
+		static object Copy(object v, Dictionary<Object, Object> map, int depth)
 		{
 			if (v == null) return null;
 			Object uo = v as Object;
@@ -117,13 +117,13 @@ namespace UnityEngine
 			{
 				Array a = (Array)v;
 				Array b = Array.CreateInstance(t.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) b.SetValue(Copy(a.GetValue(i), t.GetElementType(), map, depth + 1), i);
+				for (int i = 0; i < a.Length; i++) b.SetValue(Copy(a.GetValue(i), map, depth + 1), i);
 				return b;
 			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList b = (IList)Activator.CreateInstance(t);
-				foreach (object e in (IList)v) b.Add(Copy(e, t.GetGenericArguments()[0], map, depth + 1));
+				foreach (object e in (IList)v) b.Add(Copy(e, map, depth + 1));
 				return b;
 			}
 			if (t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
@@ -131,7 +131,7 @@ namespace UnityEngine
 				object o = Activator.CreateInstance(t);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
-					if (!f.IsInitOnly) f.SetValue(o, Copy(f.GetValue(v), f.FieldType, map, depth + 1));
+					if (!f.IsInitOnly) f.SetValue(o, Copy(f.GetValue(v), map, depth + 1));
 				}
 				return o;
 			}
