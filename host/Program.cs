@@ -1,5 +1,5 @@
-// The start of the game: registers the scenes, loads the first one and plays a key file on the
-// frame loop, printing the game's log lines, the scene loads and a status line after each step.
+// The start of the game: registers the scenes, starts as the build does and plays a key file on
+// the frame loop, printing the game's log lines, the scene loads and a status line after each step.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,9 +9,10 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		if (args.Length < 1 || args.Length > 2)
+		// Play is reached from the title, where the trial's rules are applied.
+		if (args.Length < 1 || args.Length > 2 || (args.Length > 1 && Array.IndexOf(new[] { "00_title", "02_ending", "03_ranking", "yume" }, args[1]) < 0))
 		{
-			Console.Error.WriteLine("usage: dotnet run --project host -- KEYFILE [SCENE]");
+			Console.Error.WriteLine("usage: dotnet run --project host -- KEYFILE [00_title|02_ending|03_ranking|yume]");
 			return 2;
 		}
 		List<KeyStep> steps;
@@ -25,7 +26,7 @@ public static class Program
 			return 2;
 		}
 		Scenes.Register();
-		EngineHost.LoadScene(args.Length > 1 ? args[1] : "00_title");
+		Scenes.Launch(args.Length > 1 ? args[1] : "00_title");
 		Console.WriteLine(Scenes.Status());
 		foreach (KeyStep step in steps)
 		{

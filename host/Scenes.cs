@@ -6,13 +6,18 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+	/// <summary>The first scene of the build, index 0: only the objects that live across scenes.</summary>
+	public const string StartScene = "start";
+
 	/// <summary>Registers every scene, the build order and the Resources prefab.</summary>
 	public static void Register()
 	{
+		EngineHost.SetBuildIndex(0, StartScene);
 		EngineHost.SetBuildIndex(1, "00_title");
 		EngineHost.SetBuildIndex(2, "01_play_all");
 		EngineHost.SetBuildIndex(3, "02_ending");
 		EngineHost.SetBuildIndex(4, "03_ranking");
+		EngineHost.RegisterScene(StartScene, Lasting);
 		EngineHost.RegisterScene("00_title", Title);
 		EngineHost.RegisterScene("01_play_all", Play);
 		EngineHost.RegisterScene("02_ending", Ending);
@@ -30,11 +35,32 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The objects every scene has: god, Steam and the main camera. Those that live across scenes
-	/// are made only when a scene before has not left them. The SteamManager comes before the
-	/// achievements object, whose OnEnable asks whether Steam is up.
+	/// Starts as the build does: the start scene, one frame for god's Start to read the saves, then
+	/// the scene named.
 	/// </summary>
-	public static void Common()
+	public static void Launch(string scene)
+	{
+		EngineHost.LoadScene(StartScene);
+		EngineHost.Step();
+		EngineHost.LoadScene(scene);
+	}
+
+	/// <summary>The objects every scene has: those that live across scenes, and the main camera.</summary>
+	static void Common()
+	{
+		Lasting();
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<ALDAREXResolutionCamera>();
+		Blank.Fill(cam.AddComponent<cat_finalrender>());
+	}
+
+	/// <summary>
+	/// God and Steam, made only when a scene before has not left them. The SteamManager comes
+	/// before the achievements object, whose OnEnable asks whether Steam is up.
+	/// </summary>
+	static void Lasting()
 	{
 		if (GameObject.Find("god") == null)
 		{
@@ -46,12 +72,6 @@ public static partial class Scenes
 		if (GameObject.Find("SteamManager") == null) new GameObject("SteamManager").AddComponent<SteamManager>();
 		if (GameObject.Find("ALDAREX_SteamAchStats") == null) new GameObject("ALDAREX_SteamAchStats").AddComponent<SteamStatsAndAchievements>();
 		if (GameObject.Find("ALDAREX_SteamLeaderboards") == null) new GameObject("ALDAREX_SteamLeaderboards").AddComponent<SteamLeaderboards>();
-
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.AddComponent<ALDAREXResolutionCamera>();
-		Blank.Fill(cam.AddComponent<cat_finalrender>());
 	}
 
 	/// <summary>frame, scene, score, lives, credits, stage, cat, difficulty, gametype and the state of the scene's main object.</summary>

@@ -1,6 +1,6 @@
 // stage0 .. stage6, loaded additively by the hero: a stage that scrolls in depth, with spawners
 // releasing enemies into an endless array, enemies placed by hand, scenery, power, route and 1UP
-// items, and a boss with its intro that a depth spawner wakes.
+// items, and a boss with its intro and music fader that a depth spawner wakes.
 using UnityEngine;
 
 public static partial class Scenes
@@ -65,6 +65,10 @@ public static partial class Scenes
 		melt.suten = 10000;
 		melt.GetComponent<Collider2D>().radius = 1f;
 		Blank.Fill(melt, "gam_tr", 21, "pos_tr", 3, "anim", 2);
+		// Fades the stage music out as the boss comes, then starts the boss music.
+		cat_enemy fader = new GameObject("bgmfader").AddComponent<cat_enemy>();
+		fader.transform.SetParent(boss.transform);
+		fader.charatype = "bgmfader";
 		cat_spawner waker = Spawner(scroll.transform, null, null, new Vector3(0f, 0f, -12f), 0f);
 		waker.waker = true;
 		waker.emitprefabs = boss;

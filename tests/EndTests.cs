@@ -12,7 +12,7 @@ public class EndTests : GameTest
 	/// <summary>As the game reaches the later scenes: god and Steam are up, with stats retrieved.</summary>
 	static void Arrive(string scene, long score = 0, int difficulty = 0)
 	{
-		EngineHost.LoadScene("god_only");
+		EngineHost.LoadScene(Scenes.StartScene);
 		Frames(3);
 		God.now_score = score;
 		God.record_score = score;
@@ -184,7 +184,7 @@ public class EndTests : GameTest
 	[Fact]
 	public void UnlocksReachSteamOnceStatsArriveAndTheLastOneBringsTheMetaAchievement()
 	{
-		EngineHost.LoadScene("god_only");
+		EngineHost.LoadScene(Scenes.StartScene);
 		SteamStatsAndAchievements achs = Find<SteamStatsAndAchievements>();
 		Frames(1);
 		achs.UnlockAchievement(SteamStatsAndAchievements.AchievementID.ACH_DEATH);
@@ -208,7 +208,7 @@ public class EndTests : GameTest
 	[Fact]
 	public void UnlocksInPlayAndOnTheTitleAreStored()
 	{
-		EngineHost.LoadScene("god_only");
+		EngineHost.LoadScene(Scenes.StartScene);
 		Frames(3);
 		God.myData._iUser.creditnum = 5;
 		EngineHost.LoadScene("00_title");
@@ -228,7 +228,7 @@ public class EndTests : GameTest
 		string[] boards = { "LEADERBOARD_10_DAY3_EASY", "LEADERBOARD_11_DAY3_HARD", "LEADERBOARD_12_DAY3_DEATH" };
 		for (int i = 0; i < 3; i++)
 		{
-			EngineHost.LoadScene("01_play_all");
+			Scenes.Launch("01_play_all");
 			God.nowstage = 2;
 			God.nannidotype = difficulties[i];
 			God.now_score = 9000 + 1000 * i;

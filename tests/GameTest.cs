@@ -27,7 +27,6 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
 		EngineHost.Output = Log.Add;
 		Scenes.Register();
-		EngineHost.RegisterScene("god_only", Scenes.Common);
 	}
 
 	/// <summary>No script may have thrown during the test.</summary>

@@ -10,7 +10,7 @@ public class GodRuleTests : GameTest
 {
 	ud_god LoadGod()
 	{
-		EngineHost.LoadScene("god_only");
+		EngineHost.LoadScene(Scenes.StartScene);
 		Frames(1);
 		return God;
 	}
@@ -113,7 +113,6 @@ public class GodRuleTests : GameTest
 		LoadGod();
 		EngineHost.Reset();
 		Scenes.Register();
-		EngineHost.RegisterScene("god_only", Scenes.Common);
 		UserData data = new UserData();
 		data._iUser.music_snd_vol = 0.1f;
 		data._iUser.tatehanten = -1;

@@ -13,7 +13,7 @@ public class PlayTests : GameTest
 
 	void StartPlay(int stage = 0, int cat = 0, int gametype = 0)
 	{
-		EngineHost.LoadScene("01_play_all");
+		Scenes.Launch("01_play_all");
 		God.nowstage = stage;
 		God.jikitype = cat;
 		God.gametype = gametype;
@@ -66,7 +66,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void ShotEnemiesDieWithScoreAndDropsAndTheBossIntroSlowsTimeUntilTheBossClearsTheStage()
+	public void ShotEnemiesDieWithScoreAndDropsAndTheBossIntroSlowsTimeAndBringsItsMusicUntilTheBossClearsTheStage()
 	{
 		StartPlay();
 		MoveHero(new Vector3(-3f, 0.4f, 0f));
@@ -80,8 +80,14 @@ public class PlayTests : GameTest
 		Frames(400 - frames, "z");
 		Assert.NotNull(Boss);
 		Assert.Equal(0.1f, Time.timeScale);
+		AudioSource bossMusic = GameObject.Find("bgm_boss").GetComponent<AudioSource>();
+		Assert.False(bossMusic.isPlaying);
 		Frames(200, "z");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GameObject.Find("bgm_stage").GetComponent<AudioSource>().isPlaying);
+		// Five seconds of game time after the wake, the boss music starts.
+		Frames(230);
+		Assert.True(bossMusic.isPlaying);
 		Boss.life = 5f;
 		Frames(30, "z");
 		Assert.True(Hero.sct >= 1000);

@@ -11,7 +11,7 @@ public class TitleTests : GameTest
 
 	static void LoadTitle()
 	{
-		EngineHost.LoadScene("00_title");
+		Scenes.Launch("00_title");
 		Frames(40);
 	}
 
@@ -54,7 +54,7 @@ public class TitleTests : GameTest
 	[Fact]
 	public void IdleStartsTheDemoRankingLoadsTheRankingAndQuitEndsTheRun()
 	{
-		EngineHost.LoadScene("00_title");
+		Scenes.Launch("00_title");
 		Frames(31 * 60 + 10);
 		Assert.Equal(5, God.gametype);
 		Assert.Contains(Log, l => l.Contains("01_play_all"));
@@ -234,7 +234,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void LeavingTheSettingsAfterALanguageChangeReloadsTheSpritesOfEveryUser()
+	public void LeavingTheSettingsAfterALanguageChangeReloadsTheSpritesOfEveryUserAndTheNextLaunchStartsInIt()
 	{
 		OpenSettings();
 		Press(2, "right");
@@ -243,6 +243,12 @@ public class TitleTests : GameTest
 		Assert.Equal("system/title/title_CN", GameObject.Find("title_logo").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.Equal("system/title/titlelogo_00001_CN", GameObject.Find("title_logo_anim").GetComponent<cat_animation>().animat[1].name);
 		Assert.Equal("system/title/mongon_00004_CN", Title.mongon_spr[2].name);
+
+		EngineHost.Quit();
+		EngineHost.Reset();
+		Scenes.Register();
+		Scenes.Launch("00_title");
+		Assert.Equal("system/title/title_CN", GameObject.Find("title_logo").GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	[Fact]
@@ -305,7 +311,7 @@ public class TitleTests : GameTest
 	[Fact]
 	public void TheStickDeadZoneIsTakenAfterInversionAndOnTheWholeLever()
 	{
-		EngineHost.LoadScene("god_only");
+		EngineHost.LoadScene(Scenes.StartScene);
 		Frames(1);
 		ud_god god = God;
 		god.myData._iUser.tatehanten = -1;
