@@ -80,7 +80,7 @@ public class cat_rank_koumoku : MonoBehaviour {
 				
 				// Online rows past the downloaded entries, or before the download finishes, are
 				// shown empty.
-				if(godde.steamScores.Count >= 2 && arraynum < godde.steamScores[nannidotype].m_scores.Count){
+				if(godde.steamScores.Count > nannidotype && arraynum < godde.steamScores[nannidotype].m_scores.Count){
 					stagesprren.sprite = stagesprite[godde.steamScores[nannidotype].m_scores[arraynum].m_catType];
 					scorenum.allnum = godde.steamScores[nannidotype].m_scores[arraynum].m_score;
 					namae.text = godde.steamScores[nannidotype].m_scores[arraynum].m_name;

@@ -92,6 +92,16 @@ public class EndTests : GameTest
 		Frames(2);
 		Assert.Equal(123456, first.scorenum.allnum);
 
+		// On death difficulty with only the first two boards downloaded, the online rows show empty.
+		God.nannidotype = 2;
+		God.steamScores.RemoveAt(2);
+		Frames(30);
+		Press("z");
+		Assert.Equal(ud_god.LeaderboardViewType.Steam, God.leaderboardViewType);
+		Frames(2);
+		Assert.Equal(0, first.scorenum.allnum);
+		Assert.Equal(string.Empty, first.namae.text);
+
 		Frames(180);
 		Assert.Equal(11, Find<cat_ranking>().sct);
 		Transform list = Find<cat_ranking>().pos_tr[0];
