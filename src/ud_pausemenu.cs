@@ -871,8 +871,8 @@ public class ud_pausemenu : MonoBehaviour {
 				if (setgrd > 0.1f)
 				{
 					FBFresolutionIndex++;
-					// Wraps around; with an empty list the index ends at 0 or -1 and the bound
-					// check on exit skips applying it.
+					// Wraps around; with an empty list the index ends at 0 and the bound check
+					// on exit skips applying it.
 					if (FBFresolutionIndex > ALDAREXResolutionList.Count - 1)	FBFresolutionIndex = 0;
 					ALDAREXSetScreenTexts();
 					soundnarasu(4);
@@ -884,7 +884,7 @@ public class ud_pausemenu : MonoBehaviour {
 				if (setgrd > 0.1f)
 				{
 					FBFresolutionIndex--;
-					if (FBFresolutionIndex < 0)	FBFresolutionIndex = ALDAREXResolutionList.Count - 1;
+					if (FBFresolutionIndex < 0)	FBFresolutionIndex = Mathf.Max(ALDAREXResolutionList.Count - 1, 0);
 					ALDAREXSetScreenTexts();
 					soundnarasu(4);
 					setgrd = 0f;
@@ -1002,8 +1002,7 @@ public class ud_pausemenu : MonoBehaviour {
 						ALDAREX_OnLanguageChanged();
 					}
 					
-					// Bound check guards the empty list and the -1 index left by wrapping
-					// backwards.
+					// Bound check guards the empty list.
 					if (FBFresolutionIndex < ALDAREXResolutionList.Count)
 					{
 						Int32 width = ALDAREXResolutionList[FBFresolutionIndex].width;

@@ -177,6 +177,18 @@ public class TitleTests : GameTest
 		Assert.Contains("<yokohanten>-1</yokohanten>", config);
 		Assert.Contains("<FBFlanguage>Japanese</FBFlanguage>", config);
 		Assert.Contains("<no_continue_enabled>true</no_continue_enabled>", config);
+
+		// The full game has the resolution row; with no mode at 59 Hz or more, left keeps the
+		// fixed label and leaving changes nothing.
+		God.seihin_ba_n = true;
+		EngineHost.SetMonitorModes(new int[,] { { 1280, 720, 50 } });
+		OpenSettings();
+		Press(2, "down");
+		Press("left");
+		Assert.Equal("800x600", Menu.setgamen_tx[18].text);
+		Press(2, "x");
+		Assert.Equal(0, Menu.settingnowstate);
+		Assert.Equal(800, Screen.width);
 	}
 
 	[Fact]

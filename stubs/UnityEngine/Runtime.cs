@@ -146,12 +146,14 @@ namespace UnityEngine
 		public static int height { get; private set; }
 		public static bool fullScreen { get; set; }
 
-		/// <summary>The monitor's modes; one is below 59 Hz.</summary>
+		static readonly int[,] monitor = { { 640, 480, 60 }, { 800, 600, 60 }, { 1024, 768, 60 }, { 1280, 720, 50 }, { 1280, 720, 60 }, { 1920, 1080, 60 } };
+		internal static int[,] modes = monitor;
+
+		/// <summary>The monitor's modes; by default one is below 59 Hz.</summary>
 		public static Resolution[] resolutions
 		{
 			get
 			{
-				int[,] modes = { { 640, 480, 60 }, { 800, 600, 60 }, { 1024, 768, 60 }, { 1280, 720, 50 }, { 1280, 720, 60 }, { 1920, 1080, 60 } };
 				Resolution[] list = new Resolution[modes.GetLength(0)];
 				for (int i = 0; i < list.Length; i++) list[i] = new Resolution { width = modes[i, 0], height = modes[i, 1], refreshRate = modes[i, 2] };
 				return list;
@@ -165,7 +167,7 @@ namespace UnityEngine
 			fullScreen = full;
 		}
 
-		internal static void Reset() { SetResolution(1024, 768, false); }
+		internal static void Reset() { SetResolution(1024, 768, false); modes = monitor; }
 
 		static Screen() { Reset(); }
 	}
