@@ -74,7 +74,7 @@ public class cat_enemy : cat_basic {
 		}
 
 		// sctの変化で、自動的にprefabがまかれるサイズ大の爆破を行う。
-		if (life < 0) {
+		if (life <= 0) {
 			if(col!=null) col.enabled = false;
 			// Ordinary enemies skip the 4000 stage entirely; only bosses run a timed sequence
 			// between 4000 and 5000.
@@ -2706,8 +2706,8 @@ public class cat_enemy : cat_basic {
 			if (do_once (0)) {
 				selfmoving.x=0;
 				
-				for (int i = 0; i < 7;i++) {
-					gam_tr[10+i].GetComponent<Collider2D>().enabled=false;
+				for (int i = 0; i < 8;i++) {
+					gam_tr[9+i].GetComponent<Collider2D>().enabled=false;
 				}
 				
 				GameObject.Find("bgm_stage").GetComponent<ud_sound>().fadeout=true;

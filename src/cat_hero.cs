@@ -2453,7 +2453,7 @@ public class cat_hero : cat_basic
                 audios_ok[i] = false;
                 if (audios[i] == null)
                 {
-                    return;
+                    continue;
                 }
                 audios[i].transform.position = audios_pos[i];
                 audios[i].Play();

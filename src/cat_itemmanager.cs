@@ -357,13 +357,13 @@ public class cat_itemmanager : cat_basic
 			//プレイヤーｹｰﾌｧＧＥＴ時のオーディオ（無料取得）
 			if(itemslist[i].sct==20){
 				if(itemslist[i].tyoe==0){
-                    hr.playsnd("snd_item" , transform.position);
+                    hr.playsnd("snd_item" , pos);
 					hr.addneko(false);
 					hr.addscore(10,false);
 				}
 				//ゴールドｹｰﾌｧ（ゴールド取得）
 				if(itemslist[i].tyoe==1){
-					hr.playsnd_num(15 , transform.position);
+					hr.playsnd_num(15 , pos);
 					hr.addneko(true);
 					hr.addscore_raw (55550);
 

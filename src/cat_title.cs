@@ -269,6 +269,8 @@ public class cat_title : cat_basic, IFBFMultilanguageSprite
 
 			if (grd > 0.5f)
 			{
+				// Read before gamestatereset clears it, so stage select reopens on that stage.
+				int maenostage = godde.nowstage;
 				//少し経ってから押すように
 				if (do_once(0))
 				{
@@ -307,7 +309,7 @@ public class cat_title : cat_basic, IFBFMultilanguageSprite
 					pos_tr[16].position = Vector3.zero;
 					sprren[0].enabled = false;
 					gamenotype = 1;
-					stagenonum = godde.nowstage;
+					stagenonum = maenostage;
 					catchsp.spritenum = gamenotype;
 					catchsp.henkasprite();
 					catstagesp.spritenum = stagenonum;
