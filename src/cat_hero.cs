@@ -2179,7 +2179,7 @@ public class cat_hero : cat_basic
     {
         // Charge as a percentage. For example, a gauge of 1600 with 400 left is 75. It can
         // slightly exceed 100 after nekomax.
-        nekopercent = (float)((bomb_required_neko - atoneko) * 1.0f / bomb_required_neko * 1.0f) * 100;
+        nekopercent = (bomb_required_neko - atoneko) * 1.0f / bomb_required_neko * 1.0f * 100;
         num_score.allnum = godde.now_score;
         num_neko.allnum = nekonum;
         num_credit.allnum = godde.nowcredit;

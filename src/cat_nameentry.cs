@@ -539,7 +539,7 @@ public class cat_nameentry : cat_basic {
 						byte[] byteArray = System.Text.Encoding.ASCII.GetBytes(FBFrankmojiretsu);
 						for (int i=0; i<byteArray.Length; i++){
 							if(byteArray[i] < 128){
-								scoreDetails.Add((int)byteArray[i]);
+								scoreDetails.Add(byteArray[i]);
 							}
 							if(i >= 2){
 								break;
