@@ -69,7 +69,7 @@ public static class Blank
 		return go;
 	}
 
-	/// <summary>A blank object with the given components, the first one returned.</summary>
+	/// <summary>A blank object with a component of type T, which is returned.</summary>
 	public static T Object<T>(string name, Transform parent = null) where T : Component
 	{
 		return (T)Make(typeof(T), parent, name);

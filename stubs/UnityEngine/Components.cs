@@ -8,8 +8,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly System.Collections.Generic.Dictionary<string, Color> colors = new System.Collections.Generic.Dictionary<string, Color>();
-		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+		public void SetColor(string propertyName, Color color) { }
 	}
 
 	public class RenderTexture : Object { }
@@ -38,11 +37,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		/// <summary>The state last asked for; no animation runs.</summary>
-		public string PlayedState { get; private set; }
-		public void Play(string stateName) { PlayedState = stateName; }
-		public void Play(string stateName, int layer) { PlayedState = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { PlayedState = stateName; }
+		public void Play(string stateName) { }
+		public void Play(string stateName, int layer) { }
+		public void Play(string stateName, int layer, float normalizedTime) { }
 		public void SetInteger(string name, int value) { }
 		public void SetTrigger(string name) { }
 		public void Stop() { }

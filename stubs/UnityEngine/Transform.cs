@@ -56,9 +56,8 @@ namespace UnityEngine
 		{
 			Vector3 p = position;
 			Quaternion r = rotation;
-			if (parentInternal != null) parentInternal.children.Remove(this);
-			parentInternal = newParent;
-			if (newParent != null) newParent.children.Add(this);
+			if (newParent == null) Detach();
+			else AttachTo(newParent);
 			position = p;
 			rotation = r;
 			// What is put under a prefab becomes part of it.
