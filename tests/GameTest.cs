@@ -45,6 +45,8 @@ public abstract class GameTest : IDisposable
 
 	protected static ud_god God { get { return GameObject.Find("god").GetComponent<ud_god>(); } }
 
+	protected static ud_pausemenu Menu { get { return GameObject.Find("pausemenu").GetComponent<ud_pausemenu>(); } }
+
 	protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(); }
 
 	/// <summary>Holds the keys (and AXIS=VALUE, gui:LABEL tokens) for n frames.</summary>

@@ -6,7 +6,6 @@ using Xunit;
 public class PlayTests : GameTest
 {
 	static cat_hero Hero { get { return GameObject.Find("hero").GetComponent<cat_hero>(); } }
-	static ud_pausemenu Menu { get { return GameObject.Find("pausemenu").GetComponent<ud_pausemenu>(); } }
 
 	/// <summary>Starts play at a stage as the title leaves it: arcade unless set otherwise.</summary>
 	GameObject enemyBullet;

@@ -7,7 +7,6 @@ using Xunit;
 public class TitleTests : GameTest
 {
 	static cat_title Title { get { return Find<cat_title>(); } }
-	static ud_pausemenu Menu { get { return GameObject.Find("pausemenu").GetComponent<ud_pausemenu>(); } }
 
 	static void LoadTitle()
 	{
